@@ -26,7 +26,8 @@ namespace Valvador
             }
 
             // 末尾の文字が「,」でない場合
-            if (str[str.Length - 1] != ',')
+            bool endsWithComma = str[str.Length - 1] == ',';
+            if (!endsWithComma)
             {
                 // 末尾に「,」を追加する
                 str = str.Insert(str.Length, ",");
@@ -72,11 +73,9 @@ namespace Valvador
                 }
             }
 
-            // 最後の文字が「,」の場合は、空の文字を加える。
-            if (ch == ',')
+            // 元の行の最後の文字が「,」の場合は、空の文字を加える。
+            if (endsWithComma)
             {
-                // The trailing comma added above ends the last field, so this also adds an extra
-                // empty field after every line.
                 arrayList.Add("");
             }
 
