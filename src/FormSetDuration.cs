@@ -21,7 +21,7 @@ namespace Valvador
             this.AcceptButton = buttonOK;
             this.CancelButton = buttonCancel;
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.ClientSize = new System.Drawing.Size(260, 40);
+            this.ClientSize = new System.Drawing.Size(300, 36);
         }
 
         // 選ばれた期間
