@@ -91,6 +91,7 @@ namespace Valvador
             f.ShowDialog() ;
             if (f.DialogResult == DialogResult.Cancel)
             {
+                f.Dispose() ;
                 return ;
             }
             if (f.DialogResult == DialogResult.OK)
@@ -104,6 +105,7 @@ namespace Valvador
                     this.AllValues.Clear() ;
                 }
             }
+            f.Dispose() ;
         }
         #endregion
 
