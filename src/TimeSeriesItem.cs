@@ -51,8 +51,7 @@ namespace Valvador
             // Fills one value per History date, in History order.
             foreach (Equity item in TheInvester.History.Values)
             {
-                double v = this.CalcValue(item.Date) ;
-                this.AllValues[item.Date] = v ;
+                this.AllValues[item.Date] = this.CalcValue(item.Date) ;
             }
         }
         internal void ClearAllValue()
