@@ -37,7 +37,7 @@ namespace Valvador
             int strLength = str.Length;
             int cutWordStartIndex = 0;
             char ch = '\0';
-            bool isEssentialFormat = false;
+            bool inQuotes = false;
 
             //カット文字列保存用
             ArrayList arrayList = new ArrayList();
@@ -49,7 +49,7 @@ namespace Valvador
                 ch = str[strStartIndex];
 
                 // ダブルクォーテーションの外の「,」で分割する
-                if (isEssentialFormat == false && ch == ',')
+                if (inQuotes == false && ch == ',')
                 {
                     // 区切り位置までの文字列を抜き出す
                     string oneWord = str.Substring(cutWordStartIndex, strStartIndex - cutWordStartIndex);
@@ -68,8 +68,8 @@ namespace Valvador
                 }
                 else if (ch == '"')
                 {
-                    // 文字列が「"」ならisEssentialFormatを逆にする
-                    isEssentialFormat = !isEssentialFormat;
+                    // 文字列が「"」ならinQuotesを逆にする
+                    inQuotes = !inQuotes;
                 }
             }
 
